@@ -81,7 +81,7 @@ namespace Road_Rash_2_Bike_Editor_V10
             using (BinaryWriter w = new BinaryWriter(File.OpenWrite(file)))
             {
                 // Runs exactly once. It exists so that a missing pattern can break out and skip
-                // every remaining write. Writes made before the break stay in the file.
+                // every remaining write. The writes made before the break are undone below.
                 for (int i = 0; i < 1; i++)
                 {
                     // Written only when both japanChkBox and improvementChkBox are unchecked.
@@ -902,8 +902,14 @@ namespace Road_Rash_2_Bike_Editor_V10
                     w.Write(ReverseBytes16((ushort)(cpuHealth6NUD.Value * 256)));
                 }
 
-                // Shown after the loop ends, whether every pattern was found or a break skipped
-                // the rest.
+                // A break leaves ind below 0: the image is put back as it was read, and the user
+                // is told that nothing was patched.
+                if (ind < 0)
+                {
+                    w.BaseStream.Position = 0; w.Write(b); w.BaseStream.SetLength(b.Length);
+                    MessageBox.Show("Could not find every setting in this ROM, so nothing was patched and the ROM was left as it was.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
                 MessageBox.Show("Have finished patching your Road Rash 2 ROM.", "Finished patching...");
             }
         }

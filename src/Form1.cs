@@ -375,10 +375,12 @@ namespace Road_Rash_2_Bike_Editor_V10
                         pattern = 0; pattern = PatternAt(file, playerHealthPattern, pattern);
                         if (pattern < 0) { return; }
                         save.BaseStream.Position = pattern - 15;
-                        // The box is only ever set here, never cleared, so it stays checked after
-                        // a later ROM with a higher value.
+                        // The box follows each ROM, so a higher value clears it again after an
+                        // earlier ROM checked it.
                         if (save.ReadByte() <= 0x45) ///If the gravity is in the lower value set the check box as such
                             gravityLowerValuesChkBox.Checked = true;
+                        else
+                            gravityLowerValuesChkBox.Checked = false;
                         // The comparison read moved the stream on, so the position is set again
                         // before reading the value into the field.
                         save.BaseStream.Position = pattern - 15; gravityNUD.Value = save.ReadByte();

@@ -152,6 +152,14 @@ public class ImageJobs : EditorTest
         Open(rom);
         Assert.Equal(99, form.accel1NUD.Value);
         Assert.Equal(0, form.bikeColorNUD.Value);
+
+        // An image that lacks one of the late patterns is left as it was, with an error.
+        bytes = File.ReadAllBytes(rom);
+        bytes[StandInRom.StraightTracks] = 0;
+        File.WriteAllBytes(rom, bytes);
+        form.accel1NUD.Value = 98;
+        Assert.Equal(new[] { "Continue patching?...", "Error" }, Answer(() => form.Patch1.PerformClick()));
+        Assert.Equal(bytes, File.ReadAllBytes(rom));
     }
 
     [Fact]
