@@ -33,81 +33,81 @@ namespace Road_Rash_2_Bike_Editor_V10
                 // Read the bytes of the ROM file to 
                 // set the values of our acceleration and top speed numerical up downs according to the pattern.
                 byte[] rom = File.ReadAllBytes(this.ofd.FileName);
-                int global_accelTopSpeedindex = 0;
+                int index = 0;
                 // The loop runs once and exists only so that break can stop the remaining reads
                 // when a pattern is not found; controls already filled keep their new values and
                 // the rest keep their old ones.
                 for (int i = 0; i < 1; i++)
                 {
-                    global_accelTopSpeedindex = 0;
+                    index = 0;
                     // Each field searches again from offset 0 of the unchanged rom array, so every
                     // offset below is measured from the start of the accelTopSpeedPattern match.
-                    global_accelTopSpeedindex = this.PatternAt(rom, this.accelTopSpeedPattern, global_accelTopSpeedindex);
-                    if (global_accelTopSpeedindex < 0)
+                    index = this.PatternAt(rom, this.accelTopSpeedPattern, index);
+                    if (index < 0)
                     {
                         break;
                     }
 
                     // The six acceleration bytes sit at every second byte, from 47 to 37 bytes
                     // before the pattern. The gaps hold the speed words that start at -36.
-                    reader.BaseStream.Position = global_accelTopSpeedindex - 47;
+                    reader.BaseStream.Position = index - 47;
                     // NumericUpDown.Value throws if the byte falls outside the control's Minimum
                     // and Maximum, so those ranges must cover every value stored in the ROM.
                     this.accel1NUD.Value = reader.ReadByte();
 
-                    global_accelTopSpeedindex = 0;
-                    global_accelTopSpeedindex = this.PatternAt(rom, this.accelTopSpeedPattern, global_accelTopSpeedindex);
-                    if (global_accelTopSpeedindex < 0)
+                    index = 0;
+                    index = this.PatternAt(rom, this.accelTopSpeedPattern, index);
+                    if (index < 0)
                     {
                         break;
                     }
 
-                    reader.BaseStream.Position = global_accelTopSpeedindex - 45;
+                    reader.BaseStream.Position = index - 45;
                     this.accel2NUD.Value = reader.ReadByte();
 
-                    global_accelTopSpeedindex = 0;
-                    global_accelTopSpeedindex = this.PatternAt(rom, this.accelTopSpeedPattern, global_accelTopSpeedindex);
-                    if (global_accelTopSpeedindex < 0)
+                    index = 0;
+                    index = this.PatternAt(rom, this.accelTopSpeedPattern, index);
+                    if (index < 0)
                     {
                         break;
                     }
 
-                    reader.BaseStream.Position = global_accelTopSpeedindex - 43;
+                    reader.BaseStream.Position = index - 43;
                     this.accel3NUD.Value = reader.ReadByte();
 
-                    global_accelTopSpeedindex = 0;
-                    global_accelTopSpeedindex = this.PatternAt(rom, this.accelTopSpeedPattern, global_accelTopSpeedindex);
-                    if (global_accelTopSpeedindex < 0)
+                    index = 0;
+                    index = this.PatternAt(rom, this.accelTopSpeedPattern, index);
+                    if (index < 0)
                     {
                         break;
                     }
 
-                    reader.BaseStream.Position = global_accelTopSpeedindex - 41;
+                    reader.BaseStream.Position = index - 41;
                     this.accel4NUD.Value = reader.ReadByte();
 
-                    global_accelTopSpeedindex = 0;
-                    global_accelTopSpeedindex = this.PatternAt(rom, this.accelTopSpeedPattern, global_accelTopSpeedindex);
-                    if (global_accelTopSpeedindex < 0)
+                    index = 0;
+                    index = this.PatternAt(rom, this.accelTopSpeedPattern, index);
+                    if (index < 0)
                     {
                         break;
                     }
 
-                    reader.BaseStream.Position = global_accelTopSpeedindex - 39;
+                    reader.BaseStream.Position = index - 39;
                     this.accel5NUD.Value = reader.ReadByte();
 
-                    global_accelTopSpeedindex = 0;
-                    global_accelTopSpeedindex = this.PatternAt(rom, this.accelTopSpeedPattern, global_accelTopSpeedindex);
-                    if (global_accelTopSpeedindex < 0)
+                    index = 0;
+                    index = this.PatternAt(rom, this.accelTopSpeedPattern, index);
+                    if (index < 0)
                     {
                         break;
                     }
 
-                    reader.BaseStream.Position = global_accelTopSpeedindex - 37;
+                    reader.BaseStream.Position = index - 37;
                     this.accel6NUD.Value = reader.ReadByte();
 
-                    global_accelTopSpeedindex = 0;
-                    global_accelTopSpeedindex = this.PatternAt(rom, this.accelTopSpeedPattern, global_accelTopSpeedindex);
-                    if (global_accelTopSpeedindex < 0)
+                    index = 0;
+                    index = this.PatternAt(rom, this.accelTopSpeedPattern, index);
+                    if (index < 0)
                     {
                         break;
                     }
@@ -116,63 +116,63 @@ namespace Road_Rash_2_Bike_Editor_V10
                     // long, so they fill -36 to -25. The word from ReadUInt16 goes through
                     // ReverseBytes16 and is then divided by 100. A result of 15000 is shown as
                     // 150.
-                    reader.BaseStream.Position = global_accelTopSpeedindex - 36;
+                    reader.BaseStream.Position = index - 36;
                     this.speed1NUD.Value = ReverseBytes16(reader.ReadUInt16()) / 100;
 
-                    global_accelTopSpeedindex = 0;
-                    global_accelTopSpeedindex = this.PatternAt(rom, this.accelTopSpeedPattern, global_accelTopSpeedindex);
-                    if (global_accelTopSpeedindex < 0)
+                    index = 0;
+                    index = this.PatternAt(rom, this.accelTopSpeedPattern, index);
+                    if (index < 0)
                     {
                         break;
                     }
 
-                    reader.BaseStream.Position = global_accelTopSpeedindex - 34;
+                    reader.BaseStream.Position = index - 34;
                     this.speed2NUD.Value = ReverseBytes16(reader.ReadUInt16()) / 100;
 
-                    global_accelTopSpeedindex = 0;
-                    global_accelTopSpeedindex = this.PatternAt(rom, this.accelTopSpeedPattern, global_accelTopSpeedindex);
-                    if (global_accelTopSpeedindex < 0)
+                    index = 0;
+                    index = this.PatternAt(rom, this.accelTopSpeedPattern, index);
+                    if (index < 0)
                     {
                         break;
                     }
 
-                    reader.BaseStream.Position = global_accelTopSpeedindex - 32;
+                    reader.BaseStream.Position = index - 32;
                     this.speed3NUD.Value = ReverseBytes16(reader.ReadUInt16()) / 100;
 
-                    global_accelTopSpeedindex = 0;
-                    global_accelTopSpeedindex = this.PatternAt(rom, this.accelTopSpeedPattern, global_accelTopSpeedindex);
-                    if (global_accelTopSpeedindex < 0)
+                    index = 0;
+                    index = this.PatternAt(rom, this.accelTopSpeedPattern, index);
+                    if (index < 0)
                     {
                         break;
                     }
 
-                    reader.BaseStream.Position = global_accelTopSpeedindex - 30;
+                    reader.BaseStream.Position = index - 30;
                     this.speed4NUD.Value = ReverseBytes16(reader.ReadUInt16()) / 100;
 
-                    global_accelTopSpeedindex = 0;
-                    global_accelTopSpeedindex = this.PatternAt(rom, this.accelTopSpeedPattern, global_accelTopSpeedindex);
-                    if (global_accelTopSpeedindex < 0)
+                    index = 0;
+                    index = this.PatternAt(rom, this.accelTopSpeedPattern, index);
+                    if (index < 0)
                     {
                         break;
                     }
 
-                    reader.BaseStream.Position = global_accelTopSpeedindex - 28;
+                    reader.BaseStream.Position = index - 28;
                     this.speed5NUD.Value = ReverseBytes16(reader.ReadUInt16()) / 100;
 
-                    global_accelTopSpeedindex = 0;
-                    global_accelTopSpeedindex = this.PatternAt(rom, this.accelTopSpeedPattern, global_accelTopSpeedindex);
-                    if (global_accelTopSpeedindex < 0)
+                    index = 0;
+                    index = this.PatternAt(rom, this.accelTopSpeedPattern, index);
+                    if (index < 0)
                     {
                         break;
                     }
 
-                    reader.BaseStream.Position = global_accelTopSpeedindex - 26;
+                    reader.BaseStream.Position = index - 26;
                     this.speed6NUD.Value = ReverseBytes16(reader.ReadUInt16()) / 100;
 
                     // Set the numeric up down controls from the offsets found by our pattern search.
-                    global_accelTopSpeedindex = 0;
-                    global_accelTopSpeedindex = this.PatternAt(rom, this.accelTopSpeedPattern, global_accelTopSpeedindex);
-                    if (global_accelTopSpeedindex < 0)
+                    index = 0;
+                    index = this.PatternAt(rom, this.accelTopSpeedPattern, index);
+                    if (index < 0)
                     {
                         break;
                     }
@@ -180,62 +180,62 @@ namespace Road_Rash_2_Bike_Editor_V10
                     // Handling and nitro lie far before the pattern at uneven gaps of -409, -407,
                     // -406, -403 and -399. The match must therefore start at least 409 bytes into
                     // the file for the position to be valid.
-                    reader.BaseStream.Position = global_accelTopSpeedindex - 409;
+                    reader.BaseStream.Position = index - 409;
                     this.handling1ReboundNUD.Value = reader.ReadByte();
 
-                    global_accelTopSpeedindex = 0;
-                    global_accelTopSpeedindex = this.PatternAt(rom, this.accelTopSpeedPattern, global_accelTopSpeedindex);
-                    if (global_accelTopSpeedindex < 0)
+                    index = 0;
+                    index = this.PatternAt(rom, this.accelTopSpeedPattern, index);
+                    if (index < 0)
                     {
                         break;
                     }
 
-                    reader.BaseStream.Position = global_accelTopSpeedindex - 407;
+                    reader.BaseStream.Position = index - 407;
                     this.handling2ResponseNUD.Value = reader.ReadByte();
 
-                    global_accelTopSpeedindex = 0;
-                    global_accelTopSpeedindex = this.PatternAt(rom, this.accelTopSpeedPattern, global_accelTopSpeedindex);
-                    if (global_accelTopSpeedindex < 0)
+                    index = 0;
+                    index = this.PatternAt(rom, this.accelTopSpeedPattern, index);
+                    if (index < 0)
                     {
                         break;
                     }
 
-                    reader.BaseStream.Position = global_accelTopSpeedindex - 406;
+                    reader.BaseStream.Position = index - 406;
                     this.handling3TurningNUD.Value = reader.ReadByte();
 
-                    global_accelTopSpeedindex = 0;
-                    global_accelTopSpeedindex = this.PatternAt(rom, this.accelTopSpeedPattern, global_accelTopSpeedindex);
-                    if (global_accelTopSpeedindex < 0)
+                    index = 0;
+                    index = this.PatternAt(rom, this.accelTopSpeedPattern, index);
+                    if (index < 0)
                     {
                         break;
                     }
 
-                    reader.BaseStream.Position = global_accelTopSpeedindex - 403;
+                    reader.BaseStream.Position = index - 403;
                     this.handling4TractionNUD.Value = reader.ReadByte();
 
-                    global_accelTopSpeedindex = 0;
-                    global_accelTopSpeedindex = this.PatternAt(rom, this.accelTopSpeedPattern, global_accelTopSpeedindex);
-                    if (global_accelTopSpeedindex < 0)
+                    index = 0;
+                    index = this.PatternAt(rom, this.accelTopSpeedPattern, index);
+                    if (index < 0)
                     {
                         break;
                     }
 
-                    reader.BaseStream.Position = global_accelTopSpeedindex - 399;
+                    reader.BaseStream.Position = index - 399;
                     this.nitroNUD.Value = reader.ReadByte();
 
-                    global_accelTopSpeedindex = 0;
-                    global_accelTopSpeedindex = this.PatternAt(rom, this.infNitroPattern, global_accelTopSpeedindex);
-                    if (global_accelTopSpeedindex < 0)
+                    index = 0;
+                    index = this.PatternAt(rom, this.infNitroPattern, index);
+                    if (index < 0)
                     {
                         break;
                     }
-                    reader.BaseStream.Position = global_accelTopSpeedindex + 17;
+                    reader.BaseStream.Position = index + 17;
                     //Road Rash 2 Improvement Mod Support
                     if (this.improvementChkBox.Checked)
                     {
                         // The improvement mod's layout moves the infinite-nitro byte from 17 to 31
                         // bytes after the infNitroPattern match.
-                        reader.BaseStream.Position = global_accelTopSpeedindex + 31;
+                        reader.BaseStream.Position = index + 31;
                     }
                     var infNitroEnabler = reader.ReadByte();
                     // Only 0x60 and 0x53 are recognised. Any other byte leaves the checkbox as it
@@ -249,15 +249,15 @@ namespace Road_Rash_2_Bike_Editor_V10
                         this.infNitroChkBox.Checked = false;
                     }
 
-                    global_accelTopSpeedindex = 0;
-                    global_accelTopSpeedindex = this.PatternAt(rom, this.nitroBoostPattern, global_accelTopSpeedindex);
-                    if (global_accelTopSpeedindex < 0)
+                    index = 0;
+                    index = this.PatternAt(rom, this.nitroBoostPattern, index);
+                    if (index < 0)
                     {
                         break;
                     }
                     // This toggle byte lies 137 bytes before the nitroBoostPattern match. The
                     // improvement checkbox does not shift it.
-                    reader.BaseStream.Position = global_accelTopSpeedindex - 137;
+                    reader.BaseStream.Position = index - 137;
                     var toggleNitroTopSpeed = reader.ReadByte();
                     // Only 0xE4 and 0xE6 change the checkbox. Any other byte leaves it unchanged.
                     if (toggleNitroTopSpeed == 0xE4)

@@ -125,102 +125,102 @@ namespace Road_Rash_2_Bike_Editor_V10
 
             // Every Show-from-ROM button also refreshes the starting money from its fixed offset
             // 0x1f7e before reading its own values.
-            using (BinaryReader birom = new BinaryReader(File.OpenRead(ofd.FileName)))
+            using (BinaryReader reader = new BinaryReader(File.OpenRead(ofd.FileName)))
             {
 
-                birom.BaseStream.Position = 0x1f7e;
+                reader.BaseStream.Position = 0x1f7e;
                 // ReadUInt16 reads little-endian, and the result passes through ReverseBytes16
                 // before scaling. The file holds money in units of ten, so a word that comes out
                 // as 100 shows as 1000.
-                startMoneyNUD.Value = ReverseBytes16(birom.ReadUInt16()) * 10;
+                startMoneyNUD.Value = ReverseBytes16(reader.ReadUInt16()) * 10;
 
                 // Pattern offsets are found in this byte array and then used as positions in the
                 // reader's stream; both come from the same file, so they line up.
-                byte[] arrom = File.ReadAllBytes(ofd.FileName);
-                int arpget = 0;                                  //apply position variable
+                byte[] rom = File.ReadAllBytes(ofd.FileName);
+                int index = 0;                                  //apply position variable
 
                 // Runs once. The returns inside stop every later read, while controls already
                 // filled keep their new values.
                 for (int loop = 0; loop < 1; loop++)
                 {
-                    arpget = 0;                                    //apply position variable
-                    arpget = PatternAt(arrom, startingMoneyLevelPattern, arpget);
+                    index = 0;                                    //apply position variable
+                    index = PatternAt(rom, startingMoneyLevelPattern, index);
                     // PatternAt gives a negative result when the pattern is not found; reading at
                     // a position worked out from it would land in the wrong place.
-                    if (arpget < 0)
+                    if (index < 0)
                     {
                         return;
                     }
                     // The level is a single byte 5 bytes past the match.
-                    birom.BaseStream.Position = arpget + 0x05;
-                    levelNUD.Value = birom.ReadByte();
+                    reader.BaseStream.Position = index + 0x05;
+                    levelNUD.Value = reader.ReadByte();
 
-                    arpget = 0;
-                    arpget = PatternAt(arrom, walkingSpeedPattern, arpget);
-                    if (arpget < 0)
+                    index = 0;
+                    index = PatternAt(rom, walkingSpeedPattern, index);
+                    if (index < 0)
                     {
                         return;
                     }
                     // The walking speed word sits 2 bytes before its pattern match.
-                    birom.BaseStream.Position = arpget - 0x02;
+                    reader.BaseStream.Position = index - 0x02;
                     // Integer division drops the remainder: a stored 2000 shows as 20, and 2050
                     // also shows as 20.
-                    walkingSpeedNUD.Value = ReverseBytes16(birom.ReadUInt16()) / 100;
+                    walkingSpeedNUD.Value = ReverseBytes16(reader.ReadUInt16()) / 100;
 
-                    arpget = 0;
-                    arpget = PatternAt(arrom, bikeCrashDistancePattern, arpget);
-                    if (arpget < 0)
+                    index = 0;
+                    index = PatternAt(rom, bikeCrashDistancePattern, index);
+                    if (index < 0)
                     {
                         return;
                     }
                     // The crash distance is a single byte 6 bytes past the match.
-                    birom.BaseStream.Position = arpget + 0x06;
-                    bikeCrashDistanceNUD.Value = birom.ReadByte();
+                    reader.BaseStream.Position = index + 0x06;
+                    bikeCrashDistanceNUD.Value = reader.ReadByte();
 
-                    arpget = 0;
-                    arpget = PatternAt(arrom, bikeDamagePattern, arpget);
-                    if (arpget < 0)
+                    index = 0;
+                    index = PatternAt(rom, bikeDamagePattern, index);
+                    if (index < 0)
                     {
                         return;
                     }
                     // The protection byte is looked up rather than computed: 0xe2 through 0xee in
                     // steps of two give 1 through 7, so 0xe8 gives 4. Any other byte leaves
                     // bikeDamageNUD unchanged.
-                    birom.BaseStream.Position = arpget + 0x0b;
-                    byte br1b = birom.ReadByte();
+                    reader.BaseStream.Position = index + 0x0b;
+                    byte bikeDamageCheck = reader.ReadByte();
 
-                    if (br1b == 0xe2)
+                    if (bikeDamageCheck == 0xe2)
                     { bikeDamageNUD.Value = 1; }
 
-                    if (br1b == 0xe4)
+                    if (bikeDamageCheck == 0xe4)
                     { bikeDamageNUD.Value = 2; }
 
-                    if (br1b == 0xe6)
+                    if (bikeDamageCheck == 0xe6)
                     { bikeDamageNUD.Value = 3; }
 
-                    if (br1b == 0xe8)
+                    if (bikeDamageCheck == 0xe8)
                     { bikeDamageNUD.Value = 4; }
 
-                    if (br1b == 0xea)
+                    if (bikeDamageCheck == 0xea)
                     { bikeDamageNUD.Value = 5; }
 
-                    if (br1b == 0xec)
+                    if (bikeDamageCheck == 0xec)
                     { bikeDamageNUD.Value = 6; }
 
-                    if (br1b == 0xee)
+                    if (bikeDamageCheck == 0xee)
                     { bikeDamageNUD.Value = 7; }
 
 
-                    arpget = 0;
-                    arpget = PatternAt(arrom, playerHealthPattern, arpget);
-                    if (arpget < 0)
+                    index = 0;
+                    index = PatternAt(rom, playerHealthPattern, index);
+                    if (index < 0)
                     {
                         return;
                     }
                     // Player health sits 0x2f bytes before the match, not after it like the level
                     // and crash distance bytes.
-                    birom.BaseStream.Position = arpget - 0x2f;
-                    playerHealthNUD.Value = birom.ReadByte();
+                    reader.BaseStream.Position = index - 0x2f;
+                    playerHealthNUD.Value = reader.ReadByte();
 
                 }
             }
@@ -238,78 +238,78 @@ namespace Road_Rash_2_Bike_Editor_V10
                 return;
             }
 
-            using (BinaryReader birom = new BinaryReader(File.OpenRead(ofd.FileName)))
+            using (BinaryReader reader = new BinaryReader(File.OpenRead(ofd.FileName)))
             {
-                birom.BaseStream.Position = 0x1f7e;             //starting money amount from the ROM
-                startMoneyNUD.Value = ReverseBytes16(birom.ReadUInt16()) * 10;
-                byte[] arrom = File.ReadAllBytes(ofd.FileName);
-                int arpget = 0;                                  //apply position variable
+                reader.BaseStream.Position = 0x1f7e;             //starting money amount from the ROM
+                startMoneyNUD.Value = ReverseBytes16(reader.ReadUInt16()) * 10;
+                byte[] rom = File.ReadAllBytes(ofd.FileName);
+                int index = 0;                                  //apply position variable
 
                 for (int loop = 0; loop < 1; loop++)
                 {
 
-                    arpget = 0;                                    //apply position variable
-                    arpget = PatternAt(arrom, nitroBoostPattern, arpget);
-                    if (arpget < 0)
+                    index = 0;                                    //apply position variable
+                    index = PatternAt(rom, nitroBoostPattern, index);
+                    if (index < 0)
                     {
                         return;
                     }
                     // The cops-on-foot word is located from nitroBoostPattern at +0xe3, the same
                     // match used for the nitro slowdown (+0x53) and traffic (-0x221) words.
-                    birom.BaseStream.Position = arpget + 0xe3;
-                    ushort ar83 = ReverseBytes16(birom.ReadUInt16());
+                    reader.BaseStream.Position = index + 0xe3;
+                    ushort noCopsWalkCheck = ReverseBytes16(reader.ReadUInt16());
 
                     // Each option word is compared with its two known values only; any other word
                     // leaves the checkbox as it was.
-                    if (ar83 == 0x33c0)                                     //No cops on foot
+                    if (noCopsWalkCheck == 0x33c0)                                     //No cops on foot
                     { noCopsWalkingChkBox.Checked = false; }
 
-                    else if (ar83 == 0x6004)
+                    else if (noCopsWalkCheck == 0x6004)
                     { noCopsWalkingChkBox.Checked = true; }
 
  //--------------------------------------------NO COPS RACING---------------------------------------------
-                    arpget = 0;
-                    arpget = PatternAt(arrom, noCopsRacingPattern, arpget);
-                    if (arpget < 0)
+                    index = 0;
+                    index = PatternAt(rom, noCopsRacingPattern, index);
+                    if (index < 0)
                     {
                         return;
                     }
-                    birom.BaseStream.Position = arpget + 0x06;
-                    ushort noCopsRac = ReverseBytes16(birom.ReadUInt16());
+                    reader.BaseStream.Position = index + 0x06;
+                    ushort noCopsRideCheck = ReverseBytes16(reader.ReadUInt16());
 
                     // Original 0x6A00, altered 0x6000.
-                    if (noCopsRac == 0x6A00)                                     //No cops racing
+                    if (noCopsRideCheck == 0x6A00)                                     //No cops racing
                     { noCopsRacingChkBox.Checked = false; }
 
-                    else if (noCopsRac == 0x6000)
+                    else if (noCopsRideCheck == 0x6000)
                     { noCopsRacingChkBox.Checked = true; }
 
 //----------------------------------------NO NITRO SLOWDOWN----------------------------------------
-                    arpget = 0;
-                    arpget = PatternAt(arrom, nitroBoostPattern, arpget);
-                    if (arpget < 0)
+                    index = 0;
+                    index = PatternAt(rom, nitroBoostPattern, index);
+                    if (index < 0)
                     {
                         return;
                     }
-                    birom.BaseStream.Position = arpget + 0x53;
-                    ushort ar84 = ReverseBytes16(birom.ReadUInt16());
+                    reader.BaseStream.Position = index + 0x53;
+                    ushort noSlowdownCheck = ReverseBytes16(reader.ReadUInt16());
 
-                    if (ar84 == 0x9242)                                     //No nitro slowdown
+                    if (noSlowdownCheck == 0x9242)                                     //No nitro slowdown
                     { noSlowdownChkBox.Checked = false; }
 
-                    else if (ar84 == 0x4E71)
+                    else if (noSlowdownCheck == 0x4E71)
                     { noSlowdownChkBox.Checked = true; }
 
 //-----------------------------------------STRAIGHT TRACKS-------------------------------------------------
-                    arpget = 0;
-                    arpget = PatternAt(arrom, straightTracksPattern, arpget);      //straight tracks
-                    if (arpget < 0)
+                    index = 0;
+                    index = PatternAt(rom, straightTracksPattern, index);      //straight tracks
+                    if (index < 0)
                     {
                         return;
                     }
                     // The straight tracks word is 7 bytes past its match.
-                    birom.BaseStream.Position = arpget + 0x07;
-                    ushort straightTracks = ReverseBytes16(birom.ReadUInt16());
+                    reader.BaseStream.Position = index + 0x07;
+                    ushort straightTracks = ReverseBytes16(reader.ReadUInt16());
 
                     if (straightTracks == 0x13C0)
                     { straightTracksChkBox.Checked = false; }
@@ -318,21 +318,21 @@ namespace Road_Rash_2_Bike_Editor_V10
                     { straightTracksChkBox.Checked = true; }
 
 //---------Traffic---------
-                    arpget = 0;
-                    arpget = PatternAt(arrom, nitroBoostPattern, arpget);
-                    if (arpget < 0)
+                    index = 0;
+                    index = PatternAt(rom, nitroBoostPattern, index);
+                    if (index < 0)
                     {
                         return;
                     }
 
                     // Traffic is the one option read before its pattern match, 0x221 bytes back.
-                    birom.BaseStream.Position = arpget - 0x221;   //traffic
-                    ushort ar8c = ReverseBytes16(birom.ReadUInt16());
+                    reader.BaseStream.Position = index - 0x221;   //traffic
+                    ushort trafficCheck = ReverseBytes16(reader.ReadUInt16());
 
-                    if (ar8c == 0x2540)                                     //No traffic
+                    if (trafficCheck == 0x2540)                                     //No traffic
                     { trafficCheckBox.Checked = false; }
 
-                    else if (ar8c == 0x6006)
+                    else if (trafficCheck == 0x6006)
                     { trafficCheckBox.Checked = true; }
                 }
             }
@@ -360,56 +360,56 @@ namespace Road_Rash_2_Bike_Editor_V10
                 return;
             }
 
-            using (BinaryReader birom = new BinaryReader(File.OpenRead(ofd.FileName)))
+            using (BinaryReader reader = new BinaryReader(File.OpenRead(ofd.FileName)))
             {
-                birom.BaseStream.Position = 0x1f7e;
-                startMoneyNUD.Value = ReverseBytes16(birom.ReadUInt16()) * 10;
+                reader.BaseStream.Position = 0x1f7e;
+                startMoneyNUD.Value = ReverseBytes16(reader.ReadUInt16()) * 10;
 
-                byte[] arrom = File.ReadAllBytes(ofd.FileName);
-                int arpget = 0;                                  //apply position variable
+                byte[] rom = File.ReadAllBytes(ofd.FileName);
+                int index = 0;                                  //apply position variable
 
                 for (int loop = 0; loop < 1; loop++)
                 {
 
-                    arpget = 0;                                    //apply position variable
-                    arpget = PatternAt(arrom, prizeMoneyMultiplierWeaponsPattern, arpget);     //weapon you start with
-                    if (arpget < 0)
+                    index = 0;                                    //apply position variable
+                    index = PatternAt(rom, prizeMoneyMultiplierWeaponsPattern, index);     //weapon you start with
+                    if (index < 0)
                     {
                         return;
                     }
                     // The starting weapon byte is 0x4aa bytes past the match. Only 0x00, 0x10 and
                     // 0x30 map to 0, 1 and 2; other bytes leave weaponYouNUD unchanged.
-                    birom.BaseStream.Position = arpget + 0x4aa;
-                    byte ar30 = birom.ReadByte();
+                    reader.BaseStream.Position = index + 0x4aa;
+                    byte changeWeaponCheck = reader.ReadByte();
 
-                    if (ar30 == 0x00)                                     //bat
+                    if (changeWeaponCheck == 0x00)                                     //bat
                     { weaponYouNUD.Value = 0; }
 
-                    if (ar30 == 0x10)                                     //chain
+                    if (changeWeaponCheck == 0x10)                                     //chain
                     { weaponYouNUD.Value = 1; }
 
-                    if (ar30 == 0x30)                                     //spray
+                    if (changeWeaponCheck == 0x30)                                     //spray
                     { weaponYouNUD.Value = 2; }
 
-                    arpget = 0;                                    //apply position variable
-                    arpget = PatternAt(arrom, playerHealthPattern, arpget);      //gravity
-                    if (arpget < 0)
+                    index = 0;                                    //apply position variable
+                    index = PatternAt(rom, playerHealthPattern, index);      //gravity
+                    if (index < 0)
                     {
                         return;
                     }
-                    birom.BaseStream.Position = arpget - 0x0f;
+                    reader.BaseStream.Position = index - 0x0f;
                     // A stored gravity of 0x45 (69) or less is below the normal minimum of 70, so
                     // the lower-limit box is checked first; that drops gravityNUD.Minimum to 48
                     // before the value is assigned below, because NumericUpDown throws
                     // ArgumentOutOfRangeException for a value under Minimum. Checking it here also
                     // shows the caution message during the read.
-                    if (birom.ReadByte() <= 0x45)
+                    if (reader.ReadByte() <= 0x45)
                     { gravityLowerValuesChkBox.Checked = true; }
 
                     // The stream moved past the byte on the read above, so it is rewound to the
                     // same gravity offset before the value is read for display.
-                    birom.BaseStream.Position = arpget - 0x0f;
-                    gravityNUD.Value = birom.ReadByte();
+                    reader.BaseStream.Position = index - 0x0f;
+                    gravityNUD.Value = reader.ReadByte();
                 }
             }
         }
@@ -439,75 +439,75 @@ namespace Road_Rash_2_Bike_Editor_V10
                 return;
             }
 
-            using (BinaryReader birom = new BinaryReader(File.OpenRead(ofd.FileName)))
+            using (BinaryReader reader = new BinaryReader(File.OpenRead(ofd.FileName)))
             {
-                birom.BaseStream.Position = 0x1f7e;
-                startMoneyNUD.Value = ReverseBytes16(birom.ReadUInt16()) * 10;
+                reader.BaseStream.Position = 0x1f7e;
+                startMoneyNUD.Value = ReverseBytes16(reader.ReadUInt16()) * 10;
 
-                byte[] arrom = File.ReadAllBytes(ofd.FileName);
-                int arpget = 0;                                  //apply position variable
+                byte[] rom = File.ReadAllBytes(ofd.FileName);
+                int index = 0;                                  //apply position variable
 
                 for (int loop = 0; loop < 1; loop++)
                 {
 
-                    arpget = 0;                                    //apply position variable
+                    index = 0;                                    //apply position variable
                     // The same pattern is searched again for every group, so each search returns
                     // the same position.
-                    arpget = PatternAt(arrom, accelTopSpeedPattern, arpget);     //cpu 1 health
-                    if (arpget < 0)
+                    index = PatternAt(rom, accelTopSpeedPattern, index);     //cpu 1 health
+                    if (index < 0)
                     {
                         return;
                     }
                     // All six CPU health bytes are read back from the same accelTopSpeedPattern
                     // match. Groups 1 to 5 sit 16 bytes apart (0x61a down to 0x5da); group 6 is 48
                     // bytes past group 5.
-                    birom.BaseStream.Position = arpget - 0x61a;            //cpu 1 health
-                    cpuHealth1NUD.Value = birom.ReadByte();
+                    reader.BaseStream.Position = index - 0x61a;            //cpu 1 health
+                    cpuHealth1NUD.Value = reader.ReadByte();
 
-                    arpget = 0;                                    //apply position variable
-                    arpget = PatternAt(arrom, accelTopSpeedPattern, arpget);     //cpu 2 health
-                    if (arpget < 0)
+                    index = 0;                                    //apply position variable
+                    index = PatternAt(rom, accelTopSpeedPattern, index);     //cpu 2 health
+                    if (index < 0)
                     {
                         return;
                     }
-                    birom.BaseStream.Position = arpget - 0x60a;            //cpu 2 health
-                    cpuHealth2NUD.Value = birom.ReadByte();
+                    reader.BaseStream.Position = index - 0x60a;            //cpu 2 health
+                    cpuHealth2NUD.Value = reader.ReadByte();
 
-                    arpget = 0;                                    //apply position variable
-                    arpget = PatternAt(arrom, accelTopSpeedPattern, arpget);     //cpu 3 health
-                    if (arpget < 0)
+                    index = 0;                                    //apply position variable
+                    index = PatternAt(rom, accelTopSpeedPattern, index);     //cpu 3 health
+                    if (index < 0)
                     {
                         return;
                     }
-                    birom.BaseStream.Position = arpget - 0x5fa;            //cpu 3 health
-                    cpuHealth3NUD.Value = birom.ReadByte();
+                    reader.BaseStream.Position = index - 0x5fa;            //cpu 3 health
+                    cpuHealth3NUD.Value = reader.ReadByte();
 
-                    arpget = 0;                                    //apply position variable
-                    arpget = PatternAt(arrom, accelTopSpeedPattern, arpget);     //cpu 4 health
-                    if (arpget < 0)
+                    index = 0;                                    //apply position variable
+                    index = PatternAt(rom, accelTopSpeedPattern, index);     //cpu 4 health
+                    if (index < 0)
                     {
                         return;
                     }
-                    birom.BaseStream.Position = arpget - 0x5ea;            //cpu 4 health
-                    cpuHealth4NUD.Value = birom.ReadByte();
+                    reader.BaseStream.Position = index - 0x5ea;            //cpu 4 health
+                    cpuHealth4NUD.Value = reader.ReadByte();
 
-                    arpget = 0;                                    //apply position variable
-                    arpget = PatternAt(arrom, accelTopSpeedPattern, arpget);     //cpu 5 health
-                    if (arpget < 0)
+                    index = 0;                                    //apply position variable
+                    index = PatternAt(rom, accelTopSpeedPattern, index);     //cpu 5 health
+                    if (index < 0)
                     {
                         return;
                     }
-                    birom.BaseStream.Position = arpget - 0x5da;            //cpu 5 health
-                    cpuHealth5NUD.Value = birom.ReadByte();
+                    reader.BaseStream.Position = index - 0x5da;            //cpu 5 health
+                    cpuHealth5NUD.Value = reader.ReadByte();
 
-                    arpget = 0;                                    //apply position variable
-                    arpget = PatternAt(arrom, accelTopSpeedPattern, arpget);     //cpu 6 health
-                    if (arpget < 0)
+                    index = 0;                                    //apply position variable
+                    index = PatternAt(rom, accelTopSpeedPattern, index);     //cpu 6 health
+                    if (index < 0)
                     {
                         return;
                     }
-                    birom.BaseStream.Position = arpget - 0x5aa;            //cpu 6 health
-                    cpuHealth6NUD.Value = birom.ReadByte();
+                    reader.BaseStream.Position = index - 0x5aa;            //cpu 6 health
+                    cpuHealth6NUD.Value = reader.ReadByte();
 
                 }
             }
