@@ -13,18 +13,18 @@ namespace Road_Rash_2_Bike_Editor_V10
             // Only these two flags are reset here. They are set below only when their markers
             // match, so without the reset a previous ROM's state would carry over.
             japanChkBox.Checked = false; improvementChkBox.Checked = false;
-            using (BinaryReader save = new BinaryReader(File.OpenRead(ofd.FileName)))
+            using (BinaryReader reader = new BinaryReader(File.OpenRead(ofd.FileName)))
             {
-                save.BaseStream.Position = 390; ///Open the ROM file
+                reader.BaseStream.Position = 390; ///Open the ROM file
                 // BinaryReader reads little-endian, and the value is compared only after
                 // ReverseBytes32, so the constants here are written in that reversed order.
-                uint romCheck = ReverseBytes32(save.ReadUInt32()); ///Verify its a supported ROM (need to remove the header with tools if its SMD) 
+                uint romCheck = ReverseBytes32(reader.ReadUInt32()); ///Verify its a supported ROM (need to remove the header with tools if its SMD) 
                 if (romCheck == 0x30343936 || romCheck == 0x30363134) ///Check to see if the ROM is a supported version (0x30363134 is Japan)
                 {
                     if (romCheck == 0x30363134) { japanChkBox.Checked = true; } ///If its a Japan ROM check the Japan Version Check Box
                     // The improvement-pack marker is checked only for a region that has already
                     // been accepted.
-                    save.BaseStream.Position = 300; romCheck = ReverseBytes32(save.ReadUInt32());
+                    reader.BaseStream.Position = 300; romCheck = ReverseBytes32(reader.ReadUInt32());
                     if (romCheck == 0x494D5052) ///Improvement Pack is installed
                     {
                         improvementChkBox.Checked = true;
@@ -34,286 +34,286 @@ namespace Road_Rash_2_Bike_Editor_V10
                     // The reader above still holds the file open. This second open works because
                     // both File.OpenRead and File.ReadAllBytes open read-only and allow other
                     // readers.
-                    byte[] file = File.ReadAllBytes(ofd.FileName);
-                    int pattern = 0;
+                    byte[] rom = File.ReadAllBytes(ofd.FileName);
+                    int index = 0;
                     ///// Stats Section //////
                     for (int i = 0; i < 1; i++) ///All of the ACCEL MPH & INFO PATTERNS
                     {
                         // Every lookup passes a start of 0, so all offsets in a group are relative
                         // to the same first match. Moving a field means changing only its offset,
                         // never the search start.
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
                         // A miss returns from the whole handler. Fields filled so far keep the new
                         // ROM's values, later fields keep whatever they showed before, and the
                         // success message has already been shown.
-                        if (pattern < 0) { return; }
+                        if (index < 0) { return; }
                         // The accel bytes are 2 apart, from -47 to -37. The speed words that
                         // follow start right after, at -36.
-                        save.BaseStream.Position = pattern - 47; accel1NUD.Value = save.ReadByte();
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 45; accel2NUD.Value = save.ReadByte();
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 43; accel3NUD.Value = save.ReadByte();
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 41; accel4NUD.Value = save.ReadByte();
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 39; accel5NUD.Value = save.ReadByte();
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 37; accel6NUD.Value = save.ReadByte();
+                        reader.BaseStream.Position = index - 47; accel1NUD.Value = reader.ReadByte();
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 45; accel2NUD.Value = reader.ReadByte();
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 43; accel3NUD.Value = reader.ReadByte();
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 41; accel4NUD.Value = reader.ReadByte();
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 39; accel5NUD.Value = reader.ReadByte();
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 37; accel6NUD.Value = reader.ReadByte();
                         ///All of the TOP SPEED MPH & INFO PATTERNS
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
                         // Integer division drops the fraction, so a stored 12075 shows as 120. Any
                         // write-back has to multiply by 100 again.
-                        save.BaseStream.Position = pattern - 36; speed1NUD.Value = ReverseBytes16(save.ReadUInt16()) / (100);
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 34; speed2NUD.Value = ReverseBytes16(save.ReadUInt16()) / (100);
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 32; speed3NUD.Value = ReverseBytes16(save.ReadUInt16()) / (100);
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 30; speed4NUD.Value = ReverseBytes16(save.ReadUInt16()) / (100);
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 28; speed5NUD.Value = ReverseBytes16(save.ReadUInt16()) / (100);
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 26; speed6NUD.Value = ReverseBytes16(save.ReadUInt16()) / (100);
+                        reader.BaseStream.Position = index - 36; speed1NUD.Value = ReverseBytes16(reader.ReadUInt16()) / (100);
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 34; speed2NUD.Value = ReverseBytes16(reader.ReadUInt16()) / (100);
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 32; speed3NUD.Value = ReverseBytes16(reader.ReadUInt16()) / (100);
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 30; speed4NUD.Value = ReverseBytes16(reader.ReadUInt16()) / (100);
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 28; speed5NUD.Value = ReverseBytes16(reader.ReadUInt16()) / (100);
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 26; speed6NUD.Value = ReverseBytes16(reader.ReadUInt16()) / (100);
                         /// Handling Bytes
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
                         // The handling offsets are not evenly spaced (-409, -407, -406, -403,
                         // -399), so each has to be kept as written.
-                        save.BaseStream.Position = pattern - 409; handling1ReboundNUD.Value = save.ReadByte();
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 407; handling2ResponseNUD.Value = save.ReadByte();
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 406; handling3TurningNUD.Value = save.ReadByte();
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 403; handling4TractionNUD.Value = save.ReadByte();
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 399; nitroNUD.Value = save.ReadByte();
-                        pattern = 0; pattern = PatternAt(file, infNitroPattern, pattern);
-                        if (pattern < 0) { return; }
+                        reader.BaseStream.Position = index - 409; handling1ReboundNUD.Value = reader.ReadByte();
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 407; handling2ResponseNUD.Value = reader.ReadByte();
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 406; handling3TurningNUD.Value = reader.ReadByte();
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 403; handling4TractionNUD.Value = reader.ReadByte();
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 399; nitroNUD.Value = reader.ReadByte();
+                        index = 0; index = PatternAt(rom, infNitroPattern, index);
+                        if (index < 0) { return; }
                         // The improvement pack moves this code 14 bytes further on (+31 instead of
                         // +17), so the improvement check above must run before this line.
-                        save.BaseStream.Position = pattern + 17; if (improvementChkBox.Checked == true) { save.BaseStream.Position = pattern + 31; }
-                        byte nitroCheck = save.ReadByte();
+                        reader.BaseStream.Position = index + 17; if (improvementChkBox.Checked == true) { reader.BaseStream.Position = index + 31; }
+                        byte nitroCheck = reader.ReadByte();
                         // Only these two bytes are recognised. Any other value leaves the box as
                         // it was from the previous ROM, because only the Japan and improvement
                         // boxes are reset on open.
                         if (nitroCheck == 0x60) { infNitroChkBox.Checked = true; }
                         if (nitroCheck == 0x53) { infNitroChkBox.Checked = false; }
-                        pattern = 0; pattern = PatternAt(file, nitroBoostPattern, pattern);
-                        if (pattern < 0) { return; }
+                        index = 0; index = PatternAt(rom, nitroBoostPattern, index);
+                        if (index < 0) { return; }
                         // nitroBoostPattern also anchors the no-cops-walking (+227), no-slowdown
                         // (+83) and traffic (-545) checks below. A different match for it shifts
                         // all four.
-                        save.BaseStream.Position = pattern - 137;
-                        byte nitroBoostCheck = save.ReadByte();
+                        reader.BaseStream.Position = index - 137;
+                        byte nitroBoostCheck = reader.ReadByte();
                         if (nitroBoostCheck == 0xE4) { nitroTopSpeedChkBox.Checked = true; }
                         if (nitroBoostCheck == 0xE6) { nitroTopSpeedChkBox.Checked = false; }
                         /// Bike Color PATTERN
-                        pattern = 0; pattern = PatternAt(file, bikeColorPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 27;
+                        index = 0; index = PatternAt(rom, bikeColorPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 27;
                         // When the byte at +27 matches 0xF5, color shows 0 and +28 is not read.
                         // Otherwise the color comes from the following byte.
-                        if (save.ReadByte() == 0xF5) { bikeColorNUD.Value = 0; }
-                        else { save.BaseStream.Position = pattern + 28; bikeColorNUD.Value = save.ReadByte(); }
+                        if (reader.ReadByte() == 0xF5) { bikeColorNUD.Value = 0; }
+                        else { reader.BaseStream.Position = index + 28; bikeColorNUD.Value = reader.ReadByte(); }
                         /// Music PATTERN
-                        pattern = 0; pattern = PatternAt(file, musicPattern, pattern);
-                        if (pattern < 0) { return; }
+                        index = 0; index = PatternAt(rom, musicPattern, index);
+                        if (index < 0) { return; }
                         // The statements are not in file order. In the ROM the bytes run Alaska
                         // -23, Hawaii -21, Tennessee -19, Arizona -17, Vermont -15.
-                        save.BaseStream.Position = pattern - 23; musicAlaskaNUD.Value = save.ReadByte();
-                        pattern = 0; pattern = PatternAt(file, musicPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 19; musicTennesseeNUD.Value = save.ReadByte();
-                        pattern = 0; pattern = PatternAt(file, musicPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 15; musicVermontNUD.Value = save.ReadByte();
-                        pattern = 0; pattern = PatternAt(file, musicPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 21; musicHawaiiNUD.Value = save.ReadByte();
-                        pattern = 0; pattern = PatternAt(file, musicPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 17; musicArizonaNUD.Value = save.ReadByte();
+                        reader.BaseStream.Position = index - 23; musicAlaskaNUD.Value = reader.ReadByte();
+                        index = 0; index = PatternAt(rom, musicPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 19; musicTennesseeNUD.Value = reader.ReadByte();
+                        index = 0; index = PatternAt(rom, musicPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 15; musicVermontNUD.Value = reader.ReadByte();
+                        index = 0; index = PatternAt(rom, musicPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 21; musicHawaiiNUD.Value = reader.ReadByte();
+                        index = 0; index = PatternAt(rom, musicPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 17; musicArizonaNUD.Value = reader.ReadByte();
                         /// CPU Bike Top Speed
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
                         // The CPU speeds are 38 bytes apart, from +354 to +810. The WT2000 entry
                         // at +696 takes the tenth slot, between speed 9 and speed 10.
-                        save.BaseStream.Position = pattern + 354; cpuTopSpeed1NUD.Value = (ReverseBytes16(save.ReadUInt16()) / 100);
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 392; cpuTopSpeed2NUD.Value = (ReverseBytes16(save.ReadUInt16()) / 100);
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 430; cpuTopSpeed3NUD.Value = (ReverseBytes16(save.ReadUInt16()) / 100);
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 468; cpuTopSpeed4NUD.Value = (ReverseBytes16(save.ReadUInt16()) / 100);
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 506; cpuTopSpeed5NUD.Value = (ReverseBytes16(save.ReadUInt16()) / 100);
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 544;
+                        reader.BaseStream.Position = index + 354; cpuTopSpeed1NUD.Value = (ReverseBytes16(reader.ReadUInt16()) / 100);
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 392; cpuTopSpeed2NUD.Value = (ReverseBytes16(reader.ReadUInt16()) / 100);
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 430; cpuTopSpeed3NUD.Value = (ReverseBytes16(reader.ReadUInt16()) / 100);
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 468; cpuTopSpeed4NUD.Value = (ReverseBytes16(reader.ReadUInt16()) / 100);
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 506; cpuTopSpeed5NUD.Value = (ReverseBytes16(reader.ReadUInt16()) / 100);
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 544;
                         // When this word matches the marker, the field shows a fixed 140 instead
                         // of the stored speed, and the bug-fix box is cleared.
-                        if (ReverseBytes16(save.ReadUInt16()) == 0x272c)
+                        if (ReverseBytes16(reader.ReadUInt16()) == 0x272c)
                         {
                             cpuTopSpeed6NUD.Value = 140; cpuBugFixedChkBox.Checked = false;
                         }
-                        else { save.BaseStream.Position = pattern + 544; cpuTopSpeed6NUD.Value = (ReverseBytes16(save.ReadUInt16()) / 100); cpuBugFixedChkBox.Checked = true; }
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 582; cpuTopSpeed7NUD.Value = (ReverseBytes16(save.ReadUInt16()) / 100);
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 620; cpuTopSpeed8NUD.Value = (ReverseBytes16(save.ReadUInt16()) / 100);
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 658; cpuTopSpeed9NUD.Value = (ReverseBytes16(save.ReadUInt16()) / 100);
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 696; cpuTopSpeedWT2000NUD.Value = (ReverseBytes16(save.ReadUInt16()) / 100);
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 734; cpuTopSpeed10NUD.Value = (ReverseBytes16(save.ReadUInt16()) / 100);
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 772; cpuTopSpeed11NUD.Value = (ReverseBytes16(save.ReadUInt16()) / 100);
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 810; cpuTopSpeed12NUD.Value = (ReverseBytes16(save.ReadUInt16()) / 100);
+                        else { reader.BaseStream.Position = index + 544; cpuTopSpeed6NUD.Value = (ReverseBytes16(reader.ReadUInt16()) / 100); cpuBugFixedChkBox.Checked = true; }
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 582; cpuTopSpeed7NUD.Value = (ReverseBytes16(reader.ReadUInt16()) / 100);
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 620; cpuTopSpeed8NUD.Value = (ReverseBytes16(reader.ReadUInt16()) / 100);
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 658; cpuTopSpeed9NUD.Value = (ReverseBytes16(reader.ReadUInt16()) / 100);
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 696; cpuTopSpeedWT2000NUD.Value = (ReverseBytes16(reader.ReadUInt16()) / 100);
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 734; cpuTopSpeed10NUD.Value = (ReverseBytes16(reader.ReadUInt16()) / 100);
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 772; cpuTopSpeed11NUD.Value = (ReverseBytes16(reader.ReadUInt16()) / 100);
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 810; cpuTopSpeed12NUD.Value = (ReverseBytes16(reader.ReadUInt16()) / 100);
                         /// CPU Bike Ultra Nitro Top Speed
-                        pattern = 0; pattern = PatternAt(file, cpuTempSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
+                        index = 0; index = PatternAt(rom, cpuTempSpeedPattern, index);
+                        if (index < 0) { return; }
                         // This value is a single byte shown as stored, with no scaling by 100.
-                        save.BaseStream.Position = pattern + 5; cpuTempTopSpeedNUD.Value = save.ReadByte();
+                        reader.BaseStream.Position = index + 5; cpuTempTopSpeedNUD.Value = reader.ReadByte();
                         /// CPU Bike Gear Checks
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
                         // The byte is stored one lower than shown, so 4 in the ROM shows as 5
                         // gears. A write-back must subtract 1.
-                        save.BaseStream.Position = pattern + 331; cpuGearsNUD.Value = (save.ReadByte() + 1);
+                        reader.BaseStream.Position = index + 331; cpuGearsNUD.Value = (reader.ReadByte() + 1);
                         /// CPU Bike Gear Checks WT2000
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 673; cpuGearsWT2000NUD.Value = (save.ReadByte() + 1);
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 673; cpuGearsWT2000NUD.Value = (reader.ReadByte() + 1);
                         /// Gameplay Section //////
                         /// Prize Money
-                        pattern = 0; pattern = PatternAt(file, prizeMoneyPattern, pattern);
-                        if (pattern < 0) { return; }
+                        index = 0; index = PatternAt(rom, prizeMoneyPattern, index);
+                        if (index < 0) { return; }
                         // Prize bytes are 2 apart, from +7 to +35, one per place. The value is
                         // shown times 10, so 150 shows as 1500, and the control must allow up to
                         // 2550.
-                        save.BaseStream.Position = pattern + 7; prizeMoney1NUD.Value = (save.ReadByte() * 10);
-                        pattern = 0; pattern = PatternAt(file, prizeMoneyPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 9; prizeMoney2NUD.Value = (save.ReadByte() * 10);
-                        pattern = 0; pattern = PatternAt(file, prizeMoneyPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 11; prizeMoney3NUD.Value = (save.ReadByte() * 10);
-                        pattern = 0; pattern = PatternAt(file, prizeMoneyPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 13; prizeMoney4NUD.Value = (save.ReadByte() * 10);
-                        pattern = 0; pattern = PatternAt(file, prizeMoneyPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 15; prizeMoney5NUD.Value = (save.ReadByte() * 10);
-                        pattern = 0; pattern = PatternAt(file, prizeMoneyPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 17; prizeMoney6NUD.Value = (save.ReadByte() * 10);
-                        pattern = 0; pattern = PatternAt(file, prizeMoneyPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 19; prizeMoney7NUD.Value = (save.ReadByte() * 10);
-                        pattern = 0; pattern = PatternAt(file, prizeMoneyPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 21; prizeMoney8NUD.Value = (save.ReadByte() * 10);
-                        pattern = 0; pattern = PatternAt(file, prizeMoneyPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 23; prizeMoney9NUD.Value = (save.ReadByte() * 10);
-                        pattern = 0; pattern = PatternAt(file, prizeMoneyPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 25; prizeMoney10NUD.Value = (save.ReadByte() * 10);
-                        pattern = 0; pattern = PatternAt(file, prizeMoneyPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 27; prizeMoney11NUD.Value = (save.ReadByte() * 10);
-                        pattern = 0; pattern = PatternAt(file, prizeMoneyPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 29; prizeMoney12NUD.Value = (save.ReadByte() * 10);
-                        pattern = 0; pattern = PatternAt(file, prizeMoneyPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 31; prizeMoney13NUD.Value = (save.ReadByte() * 10);
-                        pattern = 0; pattern = PatternAt(file, prizeMoneyPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 33; prizeMoney14NUD.Value = (save.ReadByte() * 10);
-                        pattern = 0; pattern = PatternAt(file, prizeMoneyPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 35; prizeMoney15NUD.Value = (save.ReadByte() * 10);
+                        reader.BaseStream.Position = index + 7; prizeMoney1NUD.Value = (reader.ReadByte() * 10);
+                        index = 0; index = PatternAt(rom, prizeMoneyPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 9; prizeMoney2NUD.Value = (reader.ReadByte() * 10);
+                        index = 0; index = PatternAt(rom, prizeMoneyPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 11; prizeMoney3NUD.Value = (reader.ReadByte() * 10);
+                        index = 0; index = PatternAt(rom, prizeMoneyPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 13; prizeMoney4NUD.Value = (reader.ReadByte() * 10);
+                        index = 0; index = PatternAt(rom, prizeMoneyPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 15; prizeMoney5NUD.Value = (reader.ReadByte() * 10);
+                        index = 0; index = PatternAt(rom, prizeMoneyPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 17; prizeMoney6NUD.Value = (reader.ReadByte() * 10);
+                        index = 0; index = PatternAt(rom, prizeMoneyPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 19; prizeMoney7NUD.Value = (reader.ReadByte() * 10);
+                        index = 0; index = PatternAt(rom, prizeMoneyPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 21; prizeMoney8NUD.Value = (reader.ReadByte() * 10);
+                        index = 0; index = PatternAt(rom, prizeMoneyPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 23; prizeMoney9NUD.Value = (reader.ReadByte() * 10);
+                        index = 0; index = PatternAt(rom, prizeMoneyPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 25; prizeMoney10NUD.Value = (reader.ReadByte() * 10);
+                        index = 0; index = PatternAt(rom, prizeMoneyPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 27; prizeMoney11NUD.Value = (reader.ReadByte() * 10);
+                        index = 0; index = PatternAt(rom, prizeMoneyPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 29; prizeMoney12NUD.Value = (reader.ReadByte() * 10);
+                        index = 0; index = PatternAt(rom, prizeMoneyPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 31; prizeMoney13NUD.Value = (reader.ReadByte() * 10);
+                        index = 0; index = PatternAt(rom, prizeMoneyPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 33; prizeMoney14NUD.Value = (reader.ReadByte() * 10);
+                        index = 0; index = PatternAt(rom, prizeMoneyPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 35; prizeMoney15NUD.Value = (reader.ReadByte() * 10);
                         /// Prize Money Multiplier Bytes
-                        pattern = 0; pattern = PatternAt(file, prizeMoneyMultiplierWeaponsPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 67; prizeMoneyMultiplier1NUD.Value = (save.ReadByte());
-                        pattern = 0; pattern = PatternAt(file, prizeMoneyMultiplierWeaponsPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 65; prizeMoneyMultiplier2NUD.Value = (save.ReadByte());
-                        pattern = 0; pattern = PatternAt(file, prizeMoneyMultiplierWeaponsPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 63; prizeMoneyMultiplier3NUD.Value = (save.ReadByte());
-                        pattern = 0; pattern = PatternAt(file, prizeMoneyMultiplierWeaponsPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 61; prizeMoneyMultiplier4NUD.Value = (save.ReadByte());
-                        pattern = 0; pattern = PatternAt(file, prizeMoneyMultiplierWeaponsPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 59; prizeMoneyMultiplier5NUD.Value = (save.ReadByte());
+                        index = 0; index = PatternAt(rom, prizeMoneyMultiplierWeaponsPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 67; prizeMoneyMultiplier1NUD.Value = (reader.ReadByte());
+                        index = 0; index = PatternAt(rom, prizeMoneyMultiplierWeaponsPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 65; prizeMoneyMultiplier2NUD.Value = (reader.ReadByte());
+                        index = 0; index = PatternAt(rom, prizeMoneyMultiplierWeaponsPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 63; prizeMoneyMultiplier3NUD.Value = (reader.ReadByte());
+                        index = 0; index = PatternAt(rom, prizeMoneyMultiplierWeaponsPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 61; prizeMoneyMultiplier4NUD.Value = (reader.ReadByte());
+                        index = 0; index = PatternAt(rom, prizeMoneyMultiplierWeaponsPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 59; prizeMoneyMultiplier5NUD.Value = (reader.ReadByte());
                         /// Starting Money
-                        pattern = 0; pattern = PatternAt(file, startingMoneyLevelPattern, pattern);
-                        if (pattern < 0) { return; }
+                        index = 0; index = PatternAt(rom, startingMoneyLevelPattern, index);
+                        if (index < 0) { return; }
                         // The 16-bit value is shown times 10, so 100 shows as 1000, up to 655350.
                         // Setting Value outside the control's Minimum or Maximum throws.
-                        save.BaseStream.Position = pattern - 60; startMoneyNUD.Value = (ReverseBytes16(save.ReadUInt16()) * 10);
+                        reader.BaseStream.Position = index - 60; startMoneyNUD.Value = (ReverseBytes16(reader.ReadUInt16()) * 10);
                         /// Repair Bonus
-                        pattern = 0; pattern = PatternAt(file, repairFinePattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 6; bikeRepairMultiplierNUD.Value = (save.ReadByte());
+                        index = 0; index = PatternAt(rom, repairFinePattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 6; bikeRepairMultiplierNUD.Value = (reader.ReadByte());
                         /// Fine
-                        pattern = 0; pattern = PatternAt(file, repairFinePattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 18; fineMultiplierNUD.Value = (save.ReadByte());
+                        index = 0; index = PatternAt(rom, repairFinePattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 18; fineMultiplierNUD.Value = (reader.ReadByte());
                         /// Starting Level
-                        pattern = 0; pattern = PatternAt(file, startingMoneyLevelPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 5; levelNUD.Value = (save.ReadByte());
+                        index = 0; index = PatternAt(rom, startingMoneyLevelPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 5; levelNUD.Value = (reader.ReadByte());
                         /// Walking Speed
-                        pattern = 0; pattern = PatternAt(file, walkingSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
+                        index = 0; index = PatternAt(rom, walkingSpeedPattern, index);
+                        if (index < 0) { return; }
                         // Same scaling as bike speed: the 16-bit word divided by 100, with the
                         // fraction dropped.
-                        save.BaseStream.Position = pattern - 2; walkingSpeedNUD.Value = ReverseBytes16(save.ReadUInt16()) / (100);
+                        reader.BaseStream.Position = index - 2; walkingSpeedNUD.Value = ReverseBytes16(reader.ReadUInt16()) / (100);
                         /// Bike Crash Distance
-                        pattern = 0; pattern = PatternAt(file, bikeCrashDistancePattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 6; bikeCrashDistanceNUD.Value = (save.ReadByte());
+                        index = 0; index = PatternAt(rom, bikeCrashDistancePattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 6; bikeCrashDistanceNUD.Value = (reader.ReadByte());
                         /// Damage
-                        pattern = 0; pattern = PatternAt(file, bikeDamagePattern, pattern);
-                        if (pattern < 0) { return; }
+                        index = 0; index = PatternAt(rom, bikeDamagePattern, index);
+                        if (index < 0) { return; }
                         // The byte steps by 2 per level, and the level is (byte - 0xE0) / 2, so
                         // 0xE6 gives 3. Any value outside 0xE2 to 0xEE leaves the field unchanged.
-                        save.BaseStream.Position = pattern + 11; byte bikeDamageCheck = save.ReadByte();
+                        reader.BaseStream.Position = index + 11; byte bikeDamageCheck = reader.ReadByte();
                         if (bikeDamageCheck == 0xE2) { bikeDamageNUD.Value = 1; }
                         if (bikeDamageCheck == 0xE4) { bikeDamageNUD.Value = 2; }
                         if (bikeDamageCheck == 0xE6) { bikeDamageNUD.Value = 3; }
@@ -322,89 +322,89 @@ namespace Road_Rash_2_Bike_Editor_V10
                         if (bikeDamageCheck == 0xEC) { bikeDamageNUD.Value = 6; }
                         if (bikeDamageCheck == 0xEE) { bikeDamageNUD.Value = 7; }
                         /// Player Health
-                        pattern = 0; pattern = PatternAt(file, playerHealthPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 47; playerHealthNUD.Value = (save.ReadByte());
+                        index = 0; index = PatternAt(rom, playerHealthPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 47; playerHealthNUD.Value = (reader.ReadByte());
                         /// No Cops While Walking Check (The RAD Opcode)
-                        pattern = 0; pattern = PatternAt(file, nitroBoostPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 227;
-                        ushort noCopsWalkCheck = ReverseBytes16(save.ReadUInt16());
+                        index = 0; index = PatternAt(rom, nitroBoostPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 227;
+                        ushort noCopsWalkCheck = ReverseBytes16(reader.ReadUInt16());
                         // Each two-byte word is compared after ReverseBytes16. A word matching
                         // neither value leaves the box as the previous ROM left it.
                         if (noCopsWalkCheck == 0x33C0) { noCopsWalkingChkBox.Checked = false; }
                         if (noCopsWalkCheck == 0x6004) { noCopsWalkingChkBox.Checked = true; }
                         /// No Cops While Riding Check (Pig Cave) 
-                        pattern = 0; pattern = PatternAt(file, noCopsRacingPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 6;
-                        ushort noCopsRideCheck = ReverseBytes16(save.ReadUInt16());
+                        index = 0; index = PatternAt(rom, noCopsRacingPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 6;
+                        ushort noCopsRideCheck = ReverseBytes16(reader.ReadUInt16());
                         if (noCopsRideCheck == 0x6A00) { noCopsRacingChkBox.Checked = false; }
                         if (noCopsRideCheck == 0x6000) { noCopsRacingChkBox.Checked = true; }
                         /// No Slowdown Check (2x RAD Opcodes)
-                        pattern = 0; pattern = PatternAt(file, nitroBoostPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 83;
-                        ushort noSlowdownCheck = ReverseBytes16(save.ReadUInt16());
+                        index = 0; index = PatternAt(rom, nitroBoostPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 83;
+                        ushort noSlowdownCheck = ReverseBytes16(reader.ReadUInt16());
                         if (noSlowdownCheck == 0x9242) { noSlowdownChkBox.Checked = false; }
                         if (noSlowdownCheck == 0x4E71) { noSlowdownChkBox.Checked = true; }
                         /// Straight Track Walking
-                        pattern = 0; pattern = PatternAt(file, straightTracksPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 7;
-                        ushort straightTrackCheck = ReverseBytes16(save.ReadUInt16());
+                        index = 0; index = PatternAt(rom, straightTracksPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 7;
+                        ushort straightTrackCheck = ReverseBytes16(reader.ReadUInt16());
                         if (straightTrackCheck == 0x13C0) { straightTracksChkBox.Checked = false; }
                         if (straightTrackCheck == 0x6004) { straightTracksChkBox.Checked = true; }
                         /// Traffic Walking
-                        pattern = 0; pattern = PatternAt(file, nitroBoostPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 545;
-                        ushort trafficCheck = ReverseBytes16(save.ReadUInt16());
+                        index = 0; index = PatternAt(rom, nitroBoostPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 545;
+                        ushort trafficCheck = ReverseBytes16(reader.ReadUInt16());
                         if (trafficCheck == 0x2540) { trafficCheckBox.Checked = false; }
                         if (trafficCheck == 0x6006) { trafficCheckBox.Checked = true; }
                         /// Change Weapon You
-                        pattern = 0; pattern = PatternAt(file, prizeMoneyMultiplierWeaponsPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern + 1194; byte changeWeaponCheck = save.ReadByte();
+                        index = 0; index = PatternAt(rom, prizeMoneyMultiplierWeaponsPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index + 1194; byte changeWeaponCheck = reader.ReadByte();
                         // Only 0x00, 0x10 and 0x30 are mapped, to 0, 1 and 2. Any other byte
                         // leaves the field unchanged.
                         if (changeWeaponCheck == 0x00) { weaponYouNUD.Value = 0; }
                         if (changeWeaponCheck == 0x10) { weaponYouNUD.Value = 1; }
                         if (changeWeaponCheck == 0x30) { weaponYouNUD.Value = 2; }
                         /// Gravity - go to the player health as it starts at negative value
-                        pattern = 0; pattern = PatternAt(file, playerHealthPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 15;
+                        index = 0; index = PatternAt(rom, playerHealthPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 15;
                         // The box follows each ROM, so a higher value clears it again after an
                         // earlier ROM checked it.
-                        if (save.ReadByte() <= 0x45) ///If the gravity is in the lower value set the check box as such
+                        if (reader.ReadByte() <= 0x45) ///If the gravity is in the lower value set the check box as such
                             gravityLowerValuesChkBox.Checked = true;
                         else
                             gravityLowerValuesChkBox.Checked = false;
                         // The comparison read moved the stream on, so the position is set again
                         // before reading the value into the field.
-                        save.BaseStream.Position = pattern - 15; gravityNUD.Value = save.ReadByte();
+                        reader.BaseStream.Position = index - 15; gravityNUD.Value = reader.ReadByte();
                         /// CPU Bike Health
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
                         // The first five CPU health bytes are 16 apart (-1562 to -1498), and the
                         // sixth sits further on, at -1450.
-                        save.BaseStream.Position = pattern - 1562; cpuHealth1NUD.Value = (save.ReadByte());
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 1546; cpuHealth2NUD.Value = (save.ReadByte());
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 1530; cpuHealth3NUD.Value = (save.ReadByte());
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 1514; cpuHealth4NUD.Value = (save.ReadByte());
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 1498; cpuHealth5NUD.Value = (save.ReadByte());
-                        pattern = 0; pattern = PatternAt(file, accelTopSpeedPattern, pattern);
-                        if (pattern < 0) { return; }
-                        save.BaseStream.Position = pattern - 1450; cpuHealth6NUD.Value = (save.ReadByte());
+                        reader.BaseStream.Position = index - 1562; cpuHealth1NUD.Value = (reader.ReadByte());
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 1546; cpuHealth2NUD.Value = (reader.ReadByte());
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 1530; cpuHealth3NUD.Value = (reader.ReadByte());
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 1514; cpuHealth4NUD.Value = (reader.ReadByte());
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 1498; cpuHealth5NUD.Value = (reader.ReadByte());
+                        index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
+                        if (index < 0) { return; }
+                        reader.BaseStream.Position = index - 1450; cpuHealth6NUD.Value = (reader.ReadByte());
                     }
                 }
                 else 
