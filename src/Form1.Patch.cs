@@ -823,7 +823,7 @@ namespace Road_Rash_2_Bike_Editor_V10
                     // Gravity shares the player health match, 32 bytes after the health byte at
                     // -47.
                     writer.BaseStream.Position = index - 15;
-                    writer.Write(((byte)gravityNUD.Value));
+                    writer.Write((byte)gravityNUD.Value);
 
                     //cpu health
                     index = 0;

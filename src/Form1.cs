@@ -70,22 +70,22 @@ namespace Road_Rash_2_Bike_Editor_V10
                         if (index < 0) { return; }
                         // Integer division drops the fraction, so a stored 12075 shows as 120. Any
                         // write-back has to multiply by 100 again.
-                        reader.BaseStream.Position = index - 36; speed1NUD.Value = ReverseBytes16(reader.ReadUInt16()) / (100);
+                        reader.BaseStream.Position = index - 36; speed1NUD.Value = ReverseBytes16(reader.ReadUInt16()) / 100;
                         index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
                         if (index < 0) { return; }
-                        reader.BaseStream.Position = index - 34; speed2NUD.Value = ReverseBytes16(reader.ReadUInt16()) / (100);
+                        reader.BaseStream.Position = index - 34; speed2NUD.Value = ReverseBytes16(reader.ReadUInt16()) / 100;
                         index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
                         if (index < 0) { return; }
-                        reader.BaseStream.Position = index - 32; speed3NUD.Value = ReverseBytes16(reader.ReadUInt16()) / (100);
+                        reader.BaseStream.Position = index - 32; speed3NUD.Value = ReverseBytes16(reader.ReadUInt16()) / 100;
                         index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
                         if (index < 0) { return; }
-                        reader.BaseStream.Position = index - 30; speed4NUD.Value = ReverseBytes16(reader.ReadUInt16()) / (100);
+                        reader.BaseStream.Position = index - 30; speed4NUD.Value = ReverseBytes16(reader.ReadUInt16()) / 100;
                         index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
                         if (index < 0) { return; }
-                        reader.BaseStream.Position = index - 28; speed5NUD.Value = ReverseBytes16(reader.ReadUInt16()) / (100);
+                        reader.BaseStream.Position = index - 28; speed5NUD.Value = ReverseBytes16(reader.ReadUInt16()) / 100;
                         index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
                         if (index < 0) { return; }
-                        reader.BaseStream.Position = index - 26; speed6NUD.Value = ReverseBytes16(reader.ReadUInt16()) / (100);
+                        reader.BaseStream.Position = index - 26; speed6NUD.Value = ReverseBytes16(reader.ReadUInt16()) / 100;
                         /// Handling Bytes
                         index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
                         if (index < 0) { return; }
@@ -267,19 +267,19 @@ namespace Road_Rash_2_Bike_Editor_V10
                         /// Prize Money Multiplier Bytes
                         index = 0; index = PatternAt(rom, prizeMoneyMultiplierWeaponsPattern, index);
                         if (index < 0) { return; }
-                        reader.BaseStream.Position = index - 67; prizeMoneyMultiplier1NUD.Value = (reader.ReadByte());
+                        reader.BaseStream.Position = index - 67; prizeMoneyMultiplier1NUD.Value = reader.ReadByte();
                         index = 0; index = PatternAt(rom, prizeMoneyMultiplierWeaponsPattern, index);
                         if (index < 0) { return; }
-                        reader.BaseStream.Position = index - 65; prizeMoneyMultiplier2NUD.Value = (reader.ReadByte());
+                        reader.BaseStream.Position = index - 65; prizeMoneyMultiplier2NUD.Value = reader.ReadByte();
                         index = 0; index = PatternAt(rom, prizeMoneyMultiplierWeaponsPattern, index);
                         if (index < 0) { return; }
-                        reader.BaseStream.Position = index - 63; prizeMoneyMultiplier3NUD.Value = (reader.ReadByte());
+                        reader.BaseStream.Position = index - 63; prizeMoneyMultiplier3NUD.Value = reader.ReadByte();
                         index = 0; index = PatternAt(rom, prizeMoneyMultiplierWeaponsPattern, index);
                         if (index < 0) { return; }
-                        reader.BaseStream.Position = index - 61; prizeMoneyMultiplier4NUD.Value = (reader.ReadByte());
+                        reader.BaseStream.Position = index - 61; prizeMoneyMultiplier4NUD.Value = reader.ReadByte();
                         index = 0; index = PatternAt(rom, prizeMoneyMultiplierWeaponsPattern, index);
                         if (index < 0) { return; }
-                        reader.BaseStream.Position = index - 59; prizeMoneyMultiplier5NUD.Value = (reader.ReadByte());
+                        reader.BaseStream.Position = index - 59; prizeMoneyMultiplier5NUD.Value = reader.ReadByte();
                         /// Starting Money
                         index = 0; index = PatternAt(rom, startingMoneyLevelPattern, index);
                         if (index < 0) { return; }
@@ -289,25 +289,25 @@ namespace Road_Rash_2_Bike_Editor_V10
                         /// Repair Bonus
                         index = 0; index = PatternAt(rom, repairFinePattern, index);
                         if (index < 0) { return; }
-                        reader.BaseStream.Position = index + 6; bikeRepairMultiplierNUD.Value = (reader.ReadByte());
+                        reader.BaseStream.Position = index + 6; bikeRepairMultiplierNUD.Value = reader.ReadByte();
                         /// Fine
                         index = 0; index = PatternAt(rom, repairFinePattern, index);
                         if (index < 0) { return; }
-                        reader.BaseStream.Position = index - 18; fineMultiplierNUD.Value = (reader.ReadByte());
+                        reader.BaseStream.Position = index - 18; fineMultiplierNUD.Value = reader.ReadByte();
                         /// Starting Level
                         index = 0; index = PatternAt(rom, startingMoneyLevelPattern, index);
                         if (index < 0) { return; }
-                        reader.BaseStream.Position = index + 5; levelNUD.Value = (reader.ReadByte());
+                        reader.BaseStream.Position = index + 5; levelNUD.Value = reader.ReadByte();
                         /// Walking Speed
                         index = 0; index = PatternAt(rom, walkingSpeedPattern, index);
                         if (index < 0) { return; }
                         // Same scaling as bike speed: the 16-bit word divided by 100, with the
                         // fraction dropped.
-                        reader.BaseStream.Position = index - 2; walkingSpeedNUD.Value = ReverseBytes16(reader.ReadUInt16()) / (100);
+                        reader.BaseStream.Position = index - 2; walkingSpeedNUD.Value = ReverseBytes16(reader.ReadUInt16()) / 100;
                         /// Bike Crash Distance
                         index = 0; index = PatternAt(rom, bikeCrashDistancePattern, index);
                         if (index < 0) { return; }
-                        reader.BaseStream.Position = index + 6; bikeCrashDistanceNUD.Value = (reader.ReadByte());
+                        reader.BaseStream.Position = index + 6; bikeCrashDistanceNUD.Value = reader.ReadByte();
                         /// Damage
                         index = 0; index = PatternAt(rom, bikeDamagePattern, index);
                         if (index < 0) { return; }
@@ -324,7 +324,7 @@ namespace Road_Rash_2_Bike_Editor_V10
                         /// Player Health
                         index = 0; index = PatternAt(rom, playerHealthPattern, index);
                         if (index < 0) { return; }
-                        reader.BaseStream.Position = index - 47; playerHealthNUD.Value = (reader.ReadByte());
+                        reader.BaseStream.Position = index - 47; playerHealthNUD.Value = reader.ReadByte();
                         /// No Cops While Walking Check (The RAD Opcode)
                         index = 0; index = PatternAt(rom, nitroBoostPattern, index);
                         if (index < 0) { return; }
@@ -389,22 +389,22 @@ namespace Road_Rash_2_Bike_Editor_V10
                         if (index < 0) { return; }
                         // The first five CPU health bytes are 16 apart (-1562 to -1498), and the
                         // sixth sits further on, at -1450.
-                        reader.BaseStream.Position = index - 1562; cpuHealth1NUD.Value = (reader.ReadByte());
+                        reader.BaseStream.Position = index - 1562; cpuHealth1NUD.Value = reader.ReadByte();
                         index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
                         if (index < 0) { return; }
-                        reader.BaseStream.Position = index - 1546; cpuHealth2NUD.Value = (reader.ReadByte());
+                        reader.BaseStream.Position = index - 1546; cpuHealth2NUD.Value = reader.ReadByte();
                         index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
                         if (index < 0) { return; }
-                        reader.BaseStream.Position = index - 1530; cpuHealth3NUD.Value = (reader.ReadByte());
+                        reader.BaseStream.Position = index - 1530; cpuHealth3NUD.Value = reader.ReadByte();
                         index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
                         if (index < 0) { return; }
-                        reader.BaseStream.Position = index - 1514; cpuHealth4NUD.Value = (reader.ReadByte());
+                        reader.BaseStream.Position = index - 1514; cpuHealth4NUD.Value = reader.ReadByte();
                         index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
                         if (index < 0) { return; }
-                        reader.BaseStream.Position = index - 1498; cpuHealth5NUD.Value = (reader.ReadByte());
+                        reader.BaseStream.Position = index - 1498; cpuHealth5NUD.Value = reader.ReadByte();
                         index = 0; index = PatternAt(rom, accelTopSpeedPattern, index);
                         if (index < 0) { return; }
-                        reader.BaseStream.Position = index - 1450; cpuHealth6NUD.Value = (reader.ReadByte());
+                        reader.BaseStream.Position = index - 1450; cpuHealth6NUD.Value = reader.ReadByte();
                     }
                 }
                 else 
